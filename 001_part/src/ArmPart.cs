@@ -1,0 +1,19 @@
+using UnityEngine;
+
+/// <summary>
+/// Start and Update have empty bodies, so attaching this component adds no behaviour.
+/// </summary>
+public class ArmPart : MonoBehaviour
+{
+	// Use this for initialization
+	public void Start ()
+	{
+	
+	}
+	
+	// Update is called once per frame
+	public void Update ()
+	{
+	
+	}
+}

@@ -1,0 +1,10 @@
+/// <summary>
+/// Names serialize by index, so reordering changes saved values.
+/// </summary>
+[System.Serializable]
+public enum InputType
+{
+	Float,
+	Fixed,
+	Swipe,
+}
