@@ -33,6 +33,13 @@ public class GameSceneManager : MonoBehaviour {
 
 		managersScene = SceneManager.GetSceneByName("ManagersScene");
 
+		// A fresh install has no key bindings saved and no level open.
+		string[] bindings = { "p1up", "UpArrow", "p1down", "DownArrow", "p1left", "LeftArrow", "p1right", "RightArrow", "p1dash", "Space",
+			"p2up", "W", "p2down", "S", "p2left", "A", "p2right", "D", "p2dash", "F" };
+		for (int b = 0; b < bindings.Length; b += 2)
+			if (!PlayerPrefs.HasKey (bindings[b])) PlayerPrefs.SetString (bindings[b], bindings[b + 1]);
+		PlayerPrefs.SetInt (LevelInfoArchive.instance.getLevelName (0), 1);
+
 		if (SceneManager.sceneCount > 1) 
 			otherActiveScene = SceneManager.GetSceneAt (1);
 		else {

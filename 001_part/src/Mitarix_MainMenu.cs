@@ -418,6 +418,12 @@ public class Mitarix_MainMenu : MonoBehaviour
             }
 
 
+            else if (Input.GetKeyDown(p1Start)) { // DASH runs the selected button, as a click does
+                if (!inGame) StartCoroutine(ControlsInterval());
+                else StartCoroutine(WeirdControlsInterval());
+                StartCoroutine(ButtonActionDelayed());
+            }
+
             else if (Input.GetMouseButtonDown(0)) {  // MOUSE
 
 

@@ -16,15 +16,15 @@ public class OfflineScoreService : MonoBehaviour
     }
 
     /// <summary>
-    /// Boss levels keep the lower score, others the higher. The comparison uses getScore, which
-    /// returns 0 when nothing is stored. Equal scores never overwrite.
+    /// Boss levels keep the lower score, or the first one when nothing is stored; others keep the
+    /// higher. Equal scores never overwrite.
     /// </summary>
     public virtual void reportScore(string levelName, int score, bool bossLevel)
     {
         int num = getScore(levelName);
         if (bossLevel)
         {
-            if (score < num)
+            if (score < num || !PlayerPrefs.HasKey(RuntimeServices.op_Addition("score_", levelName)))
             {
                 PlayerPrefs.SetInt(RuntimeServices.op_Addition("score_", levelName), score);
             }

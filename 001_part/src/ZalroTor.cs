@@ -89,7 +89,7 @@ public class ZalroTor : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Raises the value from 1500 to 22000 over about 0.93 s of scaled time. Pausing is blocked
+	/// Raises abafo's cutoff from 1500 to 22000 over about 0.93 s of scaled time. Pausing is blocked
 	/// during the ramp.
 	/// </summary>
 	public virtual IEnumerator NoDef()
@@ -100,6 +100,7 @@ public class ZalroTor : MonoBehaviour
 		while ((double)ndef < 22000.0)
 		{
 			ndef += Time.deltaTime * 22000;
+			this.abafo.cutoffFrequency = ndef;
 			yield return null;
 		}
 		if (!this.music.isPlaying)
@@ -120,6 +121,7 @@ public class ZalroTor : MonoBehaviour
 		while ((double)def > 1500)
 		{
 			def -= Time.deltaTime * 22000;
+			this.abafo.cutoffFrequency = def;
 			yield return null;
 		}
 		this.canPause = true;
@@ -132,6 +134,7 @@ public class ZalroTor : MonoBehaviour
 		while ((double)def < 22000)
 		{
 			def += Time.deltaTime * 18000;
+			this.abafo.cutoffFrequency = def;
 			yield return null;
 		}
 	}

@@ -15,8 +15,16 @@ public class EpicFlailAmazonBillingManager : MonoBehaviour
 
 	bool isInitialized = false;
 
+	void Awake()
+	{
+		instance = this;
+		amazonEnabled = CompilationSettings.AMAZON;
+		if (amazonEnabled) AmazonIAP.AmazonStore.Initialize(() => isInitialized = true);
+	}
+
 	public void Purchase(string sku)
 	{
+		AmazonIAP.AmazonStore.Purchase(sku, s => productPurchaseSuccessEvent(s), s => productPurchaseFailureEvent(s));
 	}
 
 	/// <summary>

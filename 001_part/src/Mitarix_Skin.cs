@@ -1,0 +1,7 @@
+using UnityEngine;
+
+[System.Serializable]
+public class Mitarix_Skin : MonoBehaviour
+{
+	public SpriteRenderer[] allSprites;
+}
