@@ -23,9 +23,6 @@ namespace Example
 			Add<BoxCollider2D>(floor).size = new Vector2(400, 2);
 			Limit("LeftLimit", -150, true);
 			Limit("RightLimit", 150, false);
-			GameObject wall = Obj("Wall", null, 120, 10);
-			wall.layer = WallLayer;
-			Add<BoxCollider2D>(wall).size = new Vector2(4, 40);
 			Material sky = new Material(new Shader("Sky"));
 			Add<Mitarix_Fog>("Fog").skyMat = sky;
 			Add<ParallaxPiece>("Mountains", null, 0, 40).layerVelocity = 0.5f;
@@ -133,6 +130,7 @@ namespace Example
 		static void Limit(string name, float x, bool left)
 		{
 			GameObject g = Obj(name, null, x, 20);
+			g.layer = WallLayer;
 			Add<BoxCollider2D>(g).size = new Vector2(4, 60);
 			Limits l = Add<Limits>(g);
 			l.leftLimit = left;
@@ -181,8 +179,8 @@ namespace Example
 			GameObject g = Obj(name, null, position.x, position.y);
 			g.layer = player ? 8 : 31;
 			g.transform.localScale = new Vector3(0.25f, 0.25f, 0.25f);
-			Rigidbody2D body = Body(g);
-			body.mass = 1;
+			Body(g);
+			g.GetComponent<BoxCollider2D>().size = new Vector2(20, 40);
 			Anim(g, Clip("idle", 1, true), Clip("run", 0.5f, true), Clip("Attack1", 0.4f, false), Clip("fakeDash", 0.5f, false));
 			Mitarix_Hero h = Add<Mitarix_Hero>(g);
 			h.playerControlled = player;

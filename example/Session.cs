@@ -62,9 +62,33 @@ namespace Example
 		{
 			for (int i = 0; i < frames; i++)
 			{
+				Dictionary<Rigidbody2D, Vector2> before = new Dictionary<Rigidbody2D, Vector2>();
+				foreach (GameObject g in Engine.AllObjects())
+				{
+					Rigidbody2D body = g.GetComponent<Rigidbody2D>();
+					if (body != null && g.activeInHierarchy) before[body] = g.transform.position;
+				}
 				Engine.Step();
+				StopAtWalls(before);
 				RestOnFloor();
 				WaterContacts();
+			}
+		}
+
+		/// <summary>A body that ran into a wall this frame stops at it, and both are told of the contact.</summary>
+		static void StopAtWalls(Dictionary<Rigidbody2D, Vector2> before)
+		{
+			foreach (KeyValuePair<Rigidbody2D, Vector2> b in before)
+			{
+				if (b.Key == null || !b.Key.gameObject.activeInHierarchy) continue;
+				Vector2 to = b.Key.transform.position, move = to - b.Value;
+				if (move.sqrMagnitude == 0) continue;
+				RaycastHit2D hit = Physics2D.Raycast(b.Value, move, move.magnitude, 1 << GameScene.WallLayer);
+				if (!hit || hit.distance == 0) continue;
+				b.Key.transform.position = hit.point - move.normalized * 0.5f;
+				Vector2 rel = -b.Key.velocity;
+				Contact(b.Key.gameObject, hit.collider.gameObject, rel, hit.point, hit.normal);
+				Contact(hit.collider.gameObject, b.Key.gameObject, -rel, hit.point, -hit.normal);
 			}
 		}
 
