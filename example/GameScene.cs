@@ -168,9 +168,13 @@ namespace Example
 		{
 			GameObject g = Obj("w", null, 0, 0, false);
 			g.layer = 12;
-			Body(g).gravityScale = 0;
+			Mitarix_Spear spear = Add<Mitarix_Spear>(g);
+			spear.myGO = g;
+			spear.myT = g.transform;
+			spear.myRigidbody = Body(g);
+			spear.myRigidbody.gravityScale = 0;
 			Add<SpriteRenderer>(g).sprite = new Sprite("spear");
-			return Add<Mitarix_Spear>(g);
+			return spear;
 		}
 
 		/// <summary>A fighter with the parts Mitarix_Hero reads: art, gear, sword, flail, gibs, effects and sounds.</summary>
