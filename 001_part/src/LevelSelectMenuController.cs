@@ -177,6 +177,9 @@ public class LevelSelectMenuController : MonoBehaviour
 	
 				if(isBossLevel(N)) {
 					if(score > 0) {
+						// A boss time that arrives later shows the fields hidden for the missing one.
+						bestScoreTitleText.gameObject.SetActive(true);
+						bestScoreText.gameObject.SetActive(true);
 						bestScoreTitleText.text = "BEST TIME";
 						bestScoreText.text = convertCounterToString(score);
 					}else{
