@@ -216,6 +216,11 @@ namespace Example
 		{
 			GameObject ga = Find(a), gb = Find(b);
 			if (ga == null || gb == null) { Print("no active object named " + (ga == null ? a : b)); return; }
+			Hit(ga, gb, velocity);
+		}
+
+		public void Hit(GameObject ga, GameObject gb, Vector2? velocity = null)
+		{
 			Rigidbody2D ra = ga.GetComponent<Rigidbody2D>(), rb = gb.GetComponent<Rigidbody2D>();
 			Vector2 rel = velocity ?? ((ra == null ? Vector2.zero : ra.velocity) - (rb == null ? Vector2.zero : rb.velocity));
 			Vector2 point = (ga.transform.position + gb.transform.position) / 2;
