@@ -157,7 +157,7 @@ namespace Example
 			god.allItems = new Mitarix_Pickable[6];
 			for (int i = 0; i < 6; i++)
 			{
-				GameObject p = Obj("Pickable", g.transform, 0, 0, false);
+				GameObject p = Obj("Pickable", g.transform);
 				Body(p);
 				Add<SpriteRenderer>(p);
 				god.allItems[i] = Add<Mitarix_Pickable>(p);

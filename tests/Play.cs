@@ -7,11 +7,15 @@ using UnityEngine;
 /// <summary>Plays a level of the example's game scene the way a player would.</summary>
 public static class Play
 {
-	public static Session Level(int level, bool steam = false, params string[] prefs)
+	/// <summary>The level's scene after its gate has started the game; the rolls are seeded.</summary>
+	public static Session Level(int level, bool steam = false, params string[] prefs) { return Level(level, 1, steam, prefs); }
+
+	public static Session Level(int level, int seed, bool steam, params string[] prefs)
 	{
 		List<string> all = new List<string> { "tutorialDone", "1", "currentLevel", level.ToString() };
 		all.AddRange(prefs);
 		Session s = Harness.Start(steam, false, all.ToArray());
+		UnityEngine.Random.InitState(seed);
 		s.Do("scene " + (level == 7 ? "Game 2" : "Game"));
 		s.Run(200);
 		return s;
@@ -49,26 +53,25 @@ public static class Play
 		s.Run(1);
 	}
 
-	/// <summary>The hero dashes into the first fighter in reach.</summary>
-	public static Mitarix_Hero Strike(Session s)
+	/// <summary>The hero dashes into this fighter once it is in reach.</summary>
+	public static void StrikeAt(Session s, Mitarix_Hero e)
 	{
-		Mitarix_Hero e = Target(s);
+		Until(s, () => e.gameObject.layer != 10 && !Hero.superDashTime && !e.ricochet);
 		Dash(s);
-		s.Do("hit Hero e");
+		s.Hit(Hero.gameObject, e.gameObject);
 		s.Run(2);
-		return e;
 	}
 
 	/// <summary>The hero strikes the first fighter in reach until its armour is gone and it falls.</summary>
-	public static void Kill(Session s)
+	public static Mitarix_Hero Kill(Session s)
 	{
 		Mitarix_Hero e = Target(s);
-		for (int i = 0; i < 5 && !e.dead; i++)
-		{
-			Until(s, () => e.gameObject.layer != 10 && !Hero.superDashTime && !e.ricochet);
-			Dash(s);
-			s.Hit(Hero.gameObject, e.gameObject);
-			s.Run(2);
-		}
+		for (int i = 0; i < 5 && !e.dead; i++) StrikeAt(s, e);
+		return e;
+	}
+
+	public static T Inactive<T>() where T : Component
+	{
+		return Engine.AllObjects().Select(g => g.GetComponent<T>()).First(c => c != null);
 	}
 }
