@@ -249,6 +249,7 @@ namespace Example
 			Add<SpriteRenderer>(g).sprite = new Sprite("gib");
 			Mitarix_Gib gib = Add<Mitarix_Gib>(g);
 			gib.blood = Add<ParticleSystem>("Blood", g.transform);
+			gib.blood.Play();
 			gib.myHero = h;
 			return g.transform;
 		}
