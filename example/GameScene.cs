@@ -11,7 +11,7 @@ namespace Example
 	/// </summary>
 	public static class GameScene
 	{
-		public const int FloorLayer = 9, PlatformLayer = 27, WallLayer = 29;
+		public const int FloorLayer = 9, PlatformLayer = 27, LimitLayer = 28, WallLayer = 29;
 
 		public static void Build()
 		{
@@ -130,7 +130,7 @@ namespace Example
 		static void Limit(string name, float x, bool left)
 		{
 			GameObject g = Obj(name, null, x, 20);
-			g.layer = WallLayer;
+			g.layer = LimitLayer;
 			Add<BoxCollider2D>(g).size = new Vector2(4, 60);
 			Limits l = Add<Limits>(g);
 			l.leftLimit = left;
@@ -345,13 +345,14 @@ namespace Example
 		static void Boss2(Mitarix_EnemyGod god)
 		{
 			GameObject art;
-			GameObject g = BossBody("Boss2", 60, 0, out art,
+			GameObject g = BossBody("Boss2", 25, 0, out art,
 				Clip("minorun", 0.6f, true),
 				Clip("minojump", 1f, true),
 				Clip("minojump 1", 1.2f, false, "PlayGravel", 0.2f, "StartRunning", 1.1f),
 				Clip("minojump 2", 1.5f, false, "HitFloor", 0.8f, "BackToNormal", 1.4f),
 				Clip("minorun 1", 1f, false, "GoDizzy", 0.5f),
 				Clip("minorun 2", 1f, false, "BackToNormal", 0.9f));
+			g.GetComponent<Rigidbody2D>().mass = 100;
 			Mitarix_Boss2 b = Add<Mitarix_Boss2>(g);
 			b.myGO = g;
 			b.myArt = art;
@@ -383,11 +384,18 @@ namespace Example
 			b.hayImpact = Clip("hay");
 			b.hugeImpact = Clip("huge");
 			b.cheer = Clip("cheer", 2);
-			god.minotaur = g;
+			god.minotaur = Obj("Minotaurus");
+			g.transform.SetParent(god.minotaur.transform);
+			for (int side = -1; side <= 1; side += 2)
+			{
+				GameObject wall = Obj("Wall", god.minotaur.transform, 30 * side, 20);
+				wall.layer = WallLayer;
+				Add<BoxCollider2D>(wall).size = new Vector2(4, 60);
+			}
 			god.minotaurgib1 = MinoGib("MinotaurGib1", b.gib1w);
 			god.minotaurgib2 = MinoGib("MinotaurGib2", b.gib2w);
 			god.minotaurgib3 = MinoGib("MinotaurGib3", b.gib1h);
-			g.SetActive(false);
+			god.minotaur.SetActive(false);
 		}
 
 		static GameObject MinoGib(string name, Transform bone)
@@ -399,17 +407,19 @@ namespace Example
 
 		static void Boss3(Mitarix_EnemyGod god)
 		{
-			GameObject art;
-			GameObject g = BossBody("Boss3", 40, 40, out art,
-				Clip("b1idle 1", 1f, true),
-				Clip("b1attack 1", 0.8f, false, "Throw", 0.4f, "NormalAgain", 0.7f),
-				Clip("b1idle 2", 2f, false, "NormalAgain", 1.9f));
+			// The attack clip's events call Mitarix_Boss3 itself, so its clips play on the boss's own object,
+			// which is also its art; the remains lie beside it.
+			GameObject g = Obj("Boss3", null, 40, 40);
+			g.layer = 10;
+			g.transform.localScale = new Vector3(0.25f, 0.25f, 0.25f);
+			Body(g).gravityScale = 0;
+			Anim(g, Clip("b1idle 1", 1f, true), Clip("b1attack 1", 0.8f, false, "Throw", 0.4f, "NormalAgain", 0.8f), Clip("b1idle 2", 2f, false, "NormalAgain", 2f));
 			Mitarix_Boss3 b = Add<Mitarix_Boss3>(g);
-			b.myArt = art;
-			g.GetComponent<Rigidbody2D>().gravityScale = 0;
+			b.myArt = g;
+			GameObject art = g;
 			b.myHead = Obj("Head", art.transform).transform;
 			b.aura = Obj("Aura", g.transform).transform;
-			BossParts(g, out b.gib1w, out b.gib2w, out b.gib1h, out b.gib2h);
+			BossParts(Obj("Boss3Remains", null, 40, 40), out b.gib1w, out b.gib2w, out b.gib1h, out b.gib2h);
 			b.arm = Add<SpriteRenderer>("Arm", art.transform);
 			b.arm1 = Add<SpriteRenderer>("Arm1", art.transform);
 			b.arm2 = Add<SpriteRenderer>("Arm2", art.transform);

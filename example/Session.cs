@@ -75,7 +75,10 @@ namespace Example
 			}
 		}
 
-		/// <summary>A body that ran into a wall this frame stops at it, and both are told of the contact.</summary>
+		/// <summary>
+		/// A body that ran into a wall this frame stops at it, and both are told of the contact. The arena's
+		/// limits stop every body; the walls of layer 29 only what runs or flies on layer 13.
+		/// </summary>
 		static void StopAtWalls(Dictionary<Rigidbody2D, Vector2> before)
 		{
 			foreach (KeyValuePair<Rigidbody2D, Vector2> b in before)
@@ -83,7 +86,8 @@ namespace Example
 				if (b.Key == null || !b.Key.gameObject.activeInHierarchy) continue;
 				Vector2 to = b.Key.transform.position, move = to - b.Value;
 				if (move.sqrMagnitude == 0) continue;
-				RaycastHit2D hit = Physics2D.Raycast(b.Value, move, move.magnitude, 1 << GameScene.WallLayer);
+				int walls = 1 << GameScene.LimitLayer | (b.Key.gameObject.layer == 13 ? 1 << GameScene.WallLayer : 0);
+				RaycastHit2D hit = Physics2D.Raycast(b.Value, move, move.magnitude, walls);
 				if (!hit || hit.distance == 0) continue;
 				b.Key.transform.position = hit.point - move.normalized * 0.5f;
 				Vector2 rel = -b.Key.velocity;

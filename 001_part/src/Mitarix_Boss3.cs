@@ -314,13 +314,11 @@ public class Mitarix_Boss3 : MonoBehaviour
 
 	public virtual void NormalAgain()
 	{
-		// Once hurt is set, this never clears it, so the boss stays stopped in this class's code.
-		if (!hurt)
-		{
-			attacking = false;
-			alive = true;
-			hurt = false;
-		}
+		// The end of the attack clip, and of the hurt clip, give the boss back its flight and its
+		// next hit.
+		attacking = false;
+		alive = true;
+		hurt = false;
 	}
 
 	public virtual void Throw()
