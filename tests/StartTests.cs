@@ -49,4 +49,22 @@ public class StartTests
 		Assert.Equal("X", PlayerPrefs.GetString("p1dash"));
 		Assert.Equal("UpArrow", PlayerPrefs.GetString("p1up"));
 	}
+
+	[Fact]
+	public void EverySceneBuildsAndRuns300FramesWithoutAnException()
+	{
+		foreach (string scene in new[] { "Classic Menu", "Game 2" }.Concat(Prototypes.Names))
+		{
+			Session s = Harness.Start(false, false, "tutorialDone", "1");
+			s.Do("scene " + scene);
+			s.Run(300);
+			Assert.True(Harness.Loaded(scene));
+			Assert.Empty(Engine.errors);
+		}
+		for (int level = 0; level < 8; level++)
+		{
+			Play.Level(level).Run(300);
+			Assert.Empty(Engine.errors);
+		}
+	}
 }
