@@ -38,7 +38,7 @@ public class GameSceneManager : MonoBehaviour {
 			"p2up", "W", "p2down", "S", "p2left", "A", "p2right", "D", "p2dash", "F" };
 		for (int b = 0; b < bindings.Length; b += 2)
 			if (!PlayerPrefs.HasKey (bindings[b])) PlayerPrefs.SetString (bindings[b], bindings[b + 1]);
-		PlayerPrefs.SetInt (LevelInfoArchive.instance.getLevelName (0), 1);
+		PlayerPrefs.SetInt (FindObjectOfType<LevelInfoArchive> ().getLevelName (0), 1);
 
 		if (SceneManager.sceneCount > 1) 
 			otherActiveScene = SceneManager.GetSceneAt (1);

@@ -3,7 +3,6 @@ using UnityEngine;
 
 public enum SWIPE_DIRECTION
 {
-	SD_NONE,
 	SD_LEFT,
 	SD_RIGHT,
 }
