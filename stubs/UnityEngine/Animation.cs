@@ -61,10 +61,6 @@ namespace UnityEngine
 
 		public bool isPlaying { get { foreach (AnimationState s in states.Values) if (s.playing) return true; return false; } }
 
-		public bool IsPlaying(string name) { AnimationState s = this[name]; return s != null && s.playing; }
-
-		public string playingClip { get { foreach (AnimationState s in states.Values) if (s.playing) return s.name; return null; } }
-
 		public bool Play() { return clip != null && Play(clip.name); }
 
 		public bool Play(string name)

@@ -39,8 +39,6 @@ namespace UnityEngine
 
 		public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
 
-		public bool CompareTag(string t) { return tag == t; }
-
 		public void SetActive(bool value) { ChangeActivation(this, value, false); }
 
 		public void SetActiveRecursively(bool value) { ChangeActivation(this, value, true); }
@@ -145,16 +143,6 @@ namespace UnityEngine
 			foreach (Component c in components)
 				for (Type t = c.GetType(); t != null; t = t.BaseType)
 					if (t.Name == typeName) return c;
-			return null;
-		}
-
-		public T GetComponentInChildren<T>() where T : class
-		{
-			foreach (GameObject g in Subtree())
-			{
-				T c = g.GetComponent<T>();
-				if (c != null) return c;
-			}
 			return null;
 		}
 

@@ -5,8 +5,6 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum ForceMode2D { Force, Impulse }
-
 	public class Rigidbody2D : Component
 	{
 		public Vector2 velocity;
@@ -15,24 +13,21 @@ namespace UnityEngine
 		public float gravityScale = 1;
 		public bool isKinematic;
 		public bool fixedAngle;
-		public bool simulated = true;
 		Vector2 force;
 		float torque;
 
 		public void AddForce(Vector2 f) { force += f; }
-		public void AddForce(Vector2 f, ForceMode2D mode) { if (mode == ForceMode2D.Impulse) velocity += f / mass; else force += f; }
 		public void AddTorque(float t) { torque += t; }
 
 		internal void Step(float dt)
 		{
-			if (!isKinematic && simulated)
+			if (!isKinematic)
 			{
 				velocity += (force / mass + Physics2D.gravity * gravityScale) * dt;
 				angularVelocity += torque / mass * dt * Mathf.Rad2Deg;
 			}
 			force = Vector2.zero;
 			torque = 0;
-			if (!simulated) return;
 			transform.position = transform.position + (Vector3)(velocity * dt);
 			if (!fixedAngle && angularVelocity != 0)
 				transform.rotation = Quaternion.AngleAxis(angularVelocity * dt, Vector3.forward) * transform.rotation;
@@ -62,18 +57,12 @@ namespace UnityEngine
 	public class Collider2D : Behaviour
 	{
 		public bool isTrigger;
-		public Rigidbody2D attachedRigidbody { get { return GetComponent<Rigidbody2D>(); } }
 	}
 
 	public class BoxCollider2D : Collider2D
 	{
-		public Vector2 size = Vector2.one;
+		public Vector2 size = new Vector2(1, 1);
 		public Vector2 offset;
-	}
-
-	public class CircleCollider2D : Collider2D
-	{
-		public float radius = 0.5f;
 	}
 
 	public class Collider : Component
@@ -84,11 +73,7 @@ namespace UnityEngine
 
 	public class BoxCollider : Collider { }
 
-	public class DistanceJoint2D : Behaviour
-	{
-		public Rigidbody2D connectedBody;
-		public float distance;
-	}
+	public class DistanceJoint2D : Behaviour { }
 
 	public struct ContactPoint2D
 	{

@@ -47,7 +47,6 @@ namespace UnityEngine
 	public class Shader : Object
 	{
 		public Shader(string name) { this.name = name; }
-		public static Shader Find(string name) { return new Shader(name); }
 	}
 
 	public class Material : Object
@@ -257,7 +256,6 @@ namespace UnityEngine
 		public float fieldOfView = 60;
 		public RenderTexture targetTexture;
 		public Shader replacementShader;
-		public string replacementTag;
 		public int renderCount;
 		Matrix4x4 projection;
 		bool customProjection;
@@ -281,9 +279,7 @@ namespace UnityEngine
 			set { projection = value; customProjection = true; }
 		}
 
-		public void ResetProjectionMatrix() { customProjection = false; }
-
-		public void SetReplacementShader(Shader shader, string tag) { replacementShader = shader; replacementTag = tag; }
+		public void SetReplacementShader(Shader shader, string tag) { replacementShader = shader; }
 
 		/// <summary>Screen pixels to world units through an orthographic view centred on the camera.</summary>
 		public Vector3 ScreenToWorldPoint(Vector3 p)

@@ -14,7 +14,6 @@ namespace UnityEngine
 		public static float fixedDeltaTime = 0.02f;
 		public static float time { get { return scaledTime; } }
 		public static float unscaledTime { get { return realTime; } }
-		public static float realtimeSinceStartup { get { return realTime; } }
 		public static float deltaTime { get { return inFixedStep ? fixedDeltaTime : frameTime * timeScale; } }
 		public static float unscaledDeltaTime { get { return frameTime; } }
 
@@ -26,11 +25,10 @@ namespace UnityEngine
 		}
 	}
 
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+	public enum TouchPhase { Began, Moved, Ended }
 
 	public struct Touch
 	{
-		public int fingerId;
 		public Vector2 position;
 		public Vector2 deltaPosition;
 		public TouchPhase phase;
@@ -65,12 +63,9 @@ namespace UnityEngine
 		public static bool GetKey(KeyCode k) { return held.ContainsKey(k); }
 		public static bool GetKeyDown(KeyCode k) { return down.Contains(k); }
 		public static bool anyKeyDown { get { return down.Count > 0 || mouseDown; } }
-		public static bool anyKey { get { return held.Count > 0; } }
 		public static float GetAxis(string name) { float v; return axes.TryGetValue(name, out v) ? v : 0; }
 		public static bool GetButtonDown(string name) { return buttons.Contains(name); }
 		public static bool GetMouseButtonDown(int button) { return button == 0 && mouseDown; }
-		public static int touchCount { get { return touches.Length; } }
-		public static Touch GetTouch(int i) { return touches[i]; }
 	}
 
 	/// <summary>Saved preferences, in memory for the run.</summary>
@@ -112,7 +107,6 @@ namespace UnityEngine
 	{
 		public static bool quiet;
 		public static void Log(object message) { if (!quiet) Console.WriteLine(message); }
-		public static void LogWarning(object message) { Log(message); }
 		public static void LogError(object message) { Log("Error: " + message); }
 	}
 
