@@ -7,7 +7,7 @@ using UnityEngine.SceneManagement;
 
 namespace UnityEngine
 {
-	/// <summary>The host's handle on the engine: it steps frames and resets the world.</summary>
+	/// <summary>The host's handle on the engine: it steps the frames and keeps the log of exceptions in scripts.</summary>
 	public static class Engine
 	{
 		internal static List<GameObject> objects = new List<GameObject>();

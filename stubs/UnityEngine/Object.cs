@@ -81,8 +81,6 @@ namespace UnityEngine
 		public T GetComponent<T>() where T : class { return owner.GetComponent<T>(); }
 		public Component GetComponent(Type t) { return owner.GetComponent(t); }
 		public Component GetComponent(string t) { return owner.GetComponent(t); }
-		public void SendMessage(string method) { owner.SendMessage(method); }
-		public void SendMessage(string method, object value) { owner.SendMessage(method, value); }
 		internal Component CloneFor(GameObject go)
 		{
 			Component c = (Component)MemberwiseClone();
@@ -121,7 +119,6 @@ namespace UnityEngine
 		internal float resumeAt;
 		internal int lastFrame;
 		internal bool done;
-		internal Coroutine parent;
 	}
 
 	public class MonoBehaviour : Behaviour
@@ -149,8 +146,6 @@ namespace UnityEngine
 		}
 
 		public Coroutine StartCoroutine_Auto(IEnumerator routine) { return StartCoroutine(routine); }
-
-		public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
 
 		public Coroutine StartCoroutine(string methodName, object value)
 		{
