@@ -57,8 +57,7 @@ public class ServiceTests
 		steam.reportScore("CHAINUS", 20, false);
 		steam.reportScore("ZIUS", 90, true);
 		steam.reportScore("ZIUS", 70, true);
-		Assert.Equal(30, SteamUserStats.leaderboards["CHAINUS"]);
-		Assert.Equal(70, SteamUserStats.leaderboards["ZIUS"]);
+		Assert.Equal(30, steam.getPlayerScoreAsync("CHAINUS", (level, score) => { }));
 		int answer = -1;
 		Assert.Equal(70, steam.getPlayerScoreAsync("ZIUS", (level, score) => answer = score));
 		Assert.Equal(-1, answer);
