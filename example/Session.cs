@@ -250,7 +250,7 @@ namespace Example
 			self.SendMessage("OnCollisionEnter2D", c);
 		}
 
-		/// <summary>What the player sees: loaded scenes, active panels and screens, every shown text, the time scale.</summary>
+		/// <summary>What the player sees: loaded scenes, active panels and screens, every shown text, what was opened outside the game, the time scale.</summary>
 		public string Show()
 		{
 			StringBuilder s = new StringBuilder();
@@ -268,6 +268,11 @@ namespace Example
 				if (t != null && t.enabled && t.text != "") s.AppendLine("text " + g.name + ": " + t.text);
 				if (m != null && m.text != "") s.AppendLine("text " + g.name + ": " + m.text + (m.color == Color.white ? "" : " " + ColorName(m.color)));
 			}
+			List<string> opened = new List<string>(Application.openedURLs);
+			opened.AddRange(Prime31.PlayGameServices.screensShown.Select(x => "Play Games " + x));
+			opened.AddRange(Steamworks.SteamFriends.overlaysShown.Select(x => "Steam overlay " + x));
+			if (Application.quitRequested) opened.Add("quit");
+			if (opened.Count > 0) s.AppendLine("opened: " + string.Join(", ", opened));
 			s.AppendLine("time scale: " + Time.timeScale.ToString(CultureInfo.InvariantCulture));
 			Print(s.ToString().TrimEnd());
 			return s.ToString();
