@@ -76,13 +76,16 @@ namespace UnityEngine
 
 		void Sleep()
 		{
-			foreach (Component c in components.ToArray())
-			{
-				Behaviour b = c as Behaviour;
-				if (b != null && b.awoken && b.enabled) Engine.Call(b, "OnDisable");
-				MonoBehaviour m = c as MonoBehaviour;
-				if (m != null) m.StopAllCoroutines();
-			}
+			foreach (Component c in components.ToArray()) Disable(c);
+		}
+
+		/// <summary>A component leaving the active world: OnDisable once, and its coroutines stop.</summary>
+		static void Disable(Component c)
+		{
+			Behaviour b = c as Behaviour;
+			if (b != null && b.awoken && b.enabled) Engine.Call(b, "OnDisable");
+			MonoBehaviour m = c as MonoBehaviour;
+			if (m != null) m.StopAllCoroutines();
 		}
 
 		internal void WakeNew()
@@ -122,10 +125,7 @@ namespace UnityEngine
 
 		internal void RemoveComponent(Component c)
 		{
-			Behaviour b = c as Behaviour;
-			if (b != null && b.awoken && b.enabled && activeInHierarchy) Engine.Call(b, "OnDisable");
-			MonoBehaviour m = c as MonoBehaviour;
-			if (m != null) m.StopAllCoroutines();
+			if (activeInHierarchy) Disable(c);
 			components.Remove(c);
 			Engine.components.Remove(c);
 		}
