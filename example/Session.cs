@@ -35,7 +35,7 @@ namespace Example
 				SceneManager.Register(name, () => Prototypes.Build(name));
 			}
 			Session s = new Session();
-			for (int i = 0; i + 1 < prefs.Length; i += 2) s.Do("pref " + prefs[i] + " " + prefs[i + 1]);
+			for (int i = 0; i + 1 < prefs.Length; i += 2) Pref(prefs[i], prefs[i + 1]);
 			SceneManager.LoadScene("ManagersScene");
 			SceneManager.ProcessPending();
 			return s;
@@ -173,7 +173,10 @@ namespace Example
 					Run(1);
 					break;
 				case "scene": GameSceneManager.instance.switchToScene(rest); Run(1); break;
-				case "pref": Pref(w[1], w.Length > 2 ? rest.Substring(w[1].Length).Trim() : ""); break;
+				case "pref":
+					if (w[1] == "currentLevel" || LevelInfoArchive.instance.levelNames.Contains(w[1])) Print("refused: " + w[1] + " is not set by hand; a level opens by play or by purchase");
+					else Pref(w[1], w.Length > 2 ? rest.Substring(w[1].Length).Trim() : "");
+					break;
 				case "show": Show(); break;
 				case "prefs": foreach (KeyValuePair<string, object> p in PlayerPrefs.All.OrderBy(x => x.Key)) Print("pref " + p.Key + " = " + p.Value); break;
 				default: Print("unknown command: " + line); break;

@@ -67,6 +67,17 @@ public class GameOverTests
 		Assert.Equal("50", Harness.Text("GameOverBestScore"));
 		Assert.True(Harness.Active("GameOverNextButton"));
 	}
+
+	[Fact]
+	public void ADeathOnABossLevelIsNoBestTime()
+	{
+		Session s = Play.Level(2);
+		Mitarix_Boss1 boss = Object.FindObjectOfType<Mitarix_Boss1>();
+		Assert.True(Play.Until(s, () => boss.rock.gameObject.activeSelf, 900));
+		s.Do("hit Rock Hero");
+		Assert.True(Play.Until(s, () => Harness.Active("GameOverScreen"), 600));
+		Assert.Empty(PlayGameServices.scores);
+	}
 }
 
 public class LevelCompleteTests

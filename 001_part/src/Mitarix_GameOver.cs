@@ -62,7 +62,7 @@ public class Mitarix_GameOver : MonoBehaviour
 			// updateBestScoreField is also passed as a callback here, so the best-score fields may
 			// be written again.
 			storedScore = global::EpicFlailSteamManager.instance.getPlayerScoreAsync(levelName, updateBestScoreField);
-			// On this path, boss times are never reported.
+			// Boss times are never reported here, on either path.
 			if (!isBoss)
 			{
 				global::EpicFlailSteamManager.instance.reportScore(levelName, best, isBoss);
@@ -71,7 +71,10 @@ public class Mitarix_GameOver : MonoBehaviour
 		else
 		{
 			storedScore = (int)global::EpicFlailPlayGameServicesManager.instance.getScore(levelName);
-			global::EpicFlailPlayGameServicesManager.instance.reportScore(levelName, best, isBoss);
+			if (!isBoss)
+			{
+				global::EpicFlailPlayGameServicesManager.instance.reportScore(levelName, best, isBoss);
+			}
 		}
 		updateBestScoreField(levelName, storedScore);
 		// The tiers are helmet 25, shield 50 and armor 75. The next tier is checked, and an

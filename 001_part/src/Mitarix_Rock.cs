@@ -20,10 +20,11 @@ public class Mitarix_Rock : MonoBehaviour
 		flailChain.line.enabled = true;
 	}
 
-	// The boss deactivates the rock when it catches it, which also ends this routine.
+	// The boss deactivates the rock when it catches it, and turns the chain off when it breaks;
+	// either ends the pull.
 	public virtual IEnumerator GetBack(Transform boss)
 	{
-		while (gameObject.activeInHierarchy)
+		while (gameObject.activeInHierarchy && flailChain.enabled)
 		{
 			Vector2 toBoss = boss.position - rig.transform.position;
 			rig.velocity = toBoss.sqrMagnitude > 1 ? toBoss.normalized * pullSpeed : Vector2.zero;
