@@ -58,6 +58,9 @@ namespace Example
 			zalro.player1script = hero;
 			GameObject pillar = Obj("Pillar", null, -40, 0);
 			hero.myJoint = Add<DistanceJoint2D>(hero.gameObject);
+			hero.myJoint.connectedAnchor = pillar.transform.position;
+			hero.myJoint.distance = 39;
+			hero.myJoint.maxDistanceOnly = true;
 			hero.myJoint.enabled = false;
 			hero.chainedTo = pillar.transform;
 
@@ -185,7 +188,7 @@ namespace Example
 			g.transform.localScale = new Vector3(0.25f, 0.25f, 0.25f);
 			Body(g);
 			g.GetComponent<BoxCollider2D>().size = new Vector2(20, 40);
-			Anim(g, Clip("idle", 1, true), Clip("run", 0.5f, true), Clip("Attack1", 0.4f, false), Clip("fakeDash", 0.5f, false));
+			Anim(g, Clip("idle", 1, true), Clip("run", 0.5f, true), Clip("Attack1", 0.4f, false), Clip("fakeDash", 0.5f, false, "QuickDashOff", 0f, "QuickDashOff", 0.5f));
 			Mitarix_Hero h = Add<Mitarix_Hero>(g);
 			h.playerControlled = player;
 			h.myTransform = g.transform;
@@ -398,9 +401,10 @@ namespace Example
 			god.minotaur.SetActive(false);
 		}
 
+		/// <summary>A piece of the minotaur's remains, under the gib it follows, so that the boss's death turns it on.</summary>
 		static GameObject MinoGib(string name, Transform bone)
 		{
-			GameObject g = Obj(name, null, 0, 0, false);
+			GameObject g = Obj(name, bone);
 			Add<Mitarix_Minogib>(g).rootBone = bone;
 			return g;
 		}

@@ -34,6 +34,7 @@ namespace Example
 				string name = p;
 				SceneManager.Register(name, () => Prototypes.Build(name));
 			}
+			Engine.afterPhysics = Contacts;
 			Session s = new Session();
 			for (int i = 0; i + 1 < prefs.Length; i += 2) Pref(prefs[i], prefs[i + 1]);
 			SceneManager.LoadScene("ManagersScene");
@@ -60,19 +61,15 @@ namespace Example
 
 		public void Run(int frames)
 		{
-			for (int i = 0; i < frames; i++)
-			{
-				Dictionary<Rigidbody2D, Vector2> before = new Dictionary<Rigidbody2D, Vector2>();
-				foreach (GameObject g in Engine.AllObjects())
-				{
-					Rigidbody2D body = g.GetComponent<Rigidbody2D>();
-					if (body != null && g.activeInHierarchy) before[body] = g.transform.position;
-				}
-				Engine.Step();
-				StopAtWalls(before);
-				RestOnFloor();
-				WaterContacts();
-			}
+			for (int i = 0; i < frames; i++) Engine.Step();
+		}
+
+		/// <summary>The contacts the host solves, after each physics step: walls and limits, the floor, the water.</summary>
+		static void Contacts(Dictionary<Rigidbody2D, Vector2> before)
+		{
+			StopAtWalls(before);
+			RestOnFloor();
+			WaterContacts();
 		}
 
 		/// <summary>
@@ -151,7 +148,11 @@ namespace Example
 			{
 				case "run": Run(int.Parse(w[1])); break;
 				case "key": Input.PressKey(Key(w[1])); Run(1); break;
-				case "hold": Input.PressKey(Key(w[1]), int.Parse(w[2])); Run(int.Parse(w[2])); break;
+				case "hold":
+					int n = int.Parse(w[w.Length - 1]);
+					for (int k = 1; k < w.Length - 1; k++) Input.PressKey(Key(w[k]), n);
+					Run(n);
+					break;
 				case "axis":
 					float v = F(w[2]);
 					Input.SetAxis(w[1], v);
@@ -228,12 +229,26 @@ namespace Example
 
 		public void Hit(GameObject ga, GameObject gb, Vector2? velocity = null)
 		{
+			if (!Touchable(ga) || !Touchable(gb)) { Print("no contact: the collider of " + (Touchable(ga) ? gb : ga).name + " is off"); return; }
 			Rigidbody2D ra = ga.GetComponent<Rigidbody2D>(), rb = gb.GetComponent<Rigidbody2D>();
 			Vector2 rel = velocity ?? ((ra == null ? Vector2.zero : ra.velocity) - (rb == null ? Vector2.zero : rb.velocity));
 			Vector2 point = (ga.transform.position + gb.transform.position) / 2;
 			Vector2 normal = ((Vector2)(ga.transform.position - gb.transform.position)).normalized;
 			Contact(ga, gb, -rel, point, normal);
 			Contact(gb, ga, rel, point, -normal);
+		}
+
+		/// <summary>An object takes contacts through its own enabled collider or a child's that has no body of its own.</summary>
+		static bool Touchable(GameObject g)
+		{
+			Collider2D own = g.GetComponent<Collider2D>();
+			if (own == null || own.enabled) return true;
+			foreach (GameObject c in Engine.AllObjects())
+			{
+				Collider2D part = c.GetComponent<Collider2D>();
+				if (c.transform.parent == g.transform && c.activeInHierarchy && part != null && part.enabled && !part.isTrigger && c.GetComponent<Rigidbody2D>() == null) return true;
+			}
+			return false;
 		}
 
 		static void Contact(GameObject self, GameObject other, Vector2 rel, Vector2 point, Vector2 normal)

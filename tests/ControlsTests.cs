@@ -46,6 +46,17 @@ public class ControlsTests
 	}
 
 	[Fact]
+	public void AfterARollTheHeroDashesAgain()
+	{
+		Session s = Play.Level(0);
+		s.Do("hold DownArrow RightArrow 2");
+		Assert.True(Play.Hero.quickDash);
+		Assert.True(Play.Until(s, () => !Play.Hero.quickDash, 60));
+		Play.Dash(s);
+		Assert.True(Play.Hero.superDashTime);
+	}
+
+	[Fact]
 	public void TheMenusSaveTheSchemeAndTheGameSwitchesItLive()
 	{
 		Session s = Harness.Start();

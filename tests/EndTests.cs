@@ -15,6 +15,8 @@ public class GameOverTests
 		Play.Kill(s);
 		Play.Struck(s);
 		Assert.True(Play.Hero.dead);
+		s.Do("hit e Hero");
+		Assert.Equal(0, Mitarix_EnemyGod.instance.nPlayers);
 		Assert.True(Time.timeScale < 1);
 		Assert.True(Play.Until(s, () => Harness.Active("GameOverScreen"), 600));
 		Assert.Equal("2", Harness.Text("GameOverBestScore"));

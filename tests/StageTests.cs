@@ -76,6 +76,8 @@ public class ChainTests
 		s.Run(1);
 		Assert.Equal(Play.Hero.transform.position.x, chain.positions[1].x, 3);
 		Assert.Equal(pillar.position, chain.positions[0]);
+		s.Do("hold RightArrow 300");
+		Assert.InRange((Play.Hero.transform.position - pillar.position).magnitude, 30, 39.01f);
 	}
 }
 

@@ -14,6 +14,8 @@ namespace UnityEngine
 		internal static List<Component> components = new List<Component>();
 		internal static bool suspended;
 		public static List<string> errors = new List<string>();
+		/// <summary>Set by the host: the contacts it solves, after each physics step, given where each 2D body was before it.</summary>
+		public static Action<Dictionary<Rigidbody2D, Vector2>> afterPhysics;
 		static Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
 		static float fixedClock;
 
@@ -74,7 +76,7 @@ namespace UnityEngine
 			}
 		}
 
-		/// <summary>One frame: scenes queued for loading, Start, fixed steps, Update, coroutines, animations, LateUpdate, rendering.</summary>
+		/// <summary>One frame: scenes queued for loading, Start, fixed steps (bodies, joints, the host's contacts), Update, coroutines, animations, LateUpdate, rendering.</summary>
 		public static void Step()
 		{
 			Time.BeginFrame();
@@ -94,11 +96,16 @@ namespace UnityEngine
 				fixedClock -= Time.fixedDeltaTime;
 				Time.inFixedStep = true;
 				CallAll("FixedUpdate");
+				Dictionary<Rigidbody2D, Vector2> before = new Dictionary<Rigidbody2D, Vector2>();
 				foreach (Component c in components.ToArray())
 				{
-					if (c is Rigidbody2D && c.gameObject.activeInHierarchy) ((Rigidbody2D)c).Step(Time.fixedDeltaTime);
-					if (c is Rigidbody && c.gameObject.activeInHierarchy) ((Rigidbody)c).Step(Time.fixedDeltaTime);
+					if (!c.gameObject.activeInHierarchy) continue;
+					if (c is Rigidbody2D) { before[(Rigidbody2D)c] = c.transform.position; ((Rigidbody2D)c).Step(Time.fixedDeltaTime); }
+					if (c is Rigidbody) ((Rigidbody)c).Step(Time.fixedDeltaTime);
 				}
+				foreach (Component c in components.ToArray())
+					if (c is DistanceJoint2D && Live((DistanceJoint2D)c)) ((DistanceJoint2D)c).Hold();
+				if (afterPhysics != null) afterPhysics(before);
 				Time.inFixedStep = false;
 			}
 			CallAll("Update");

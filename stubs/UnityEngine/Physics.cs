@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine (UnityEngine): bodies that step under forces and gravity, colliders and ray tests.
-// Contacts are not solved here: the host reports a contact by sending OnCollisionEnter2D with a Collision2D.
+// Joints hold their bodies; contacts are not solved here: the host solves or reports them (Engine.afterPhysics, OnCollisionEnter2D).
 using System;
 using System.Collections.Generic;
 
@@ -73,7 +73,24 @@ namespace UnityEngine
 
 	public class BoxCollider : Collider { }
 
-	public class DistanceJoint2D : Behaviour { }
+	/// <summary>Keeps its body within distance of a world point (exactly at it unless maxDistanceOnly).</summary>
+	public class DistanceJoint2D : Behaviour
+	{
+		public Vector2 connectedAnchor;
+		public float distance = 1;
+		public bool maxDistanceOnly;
+
+		internal void Hold()
+		{
+			Rigidbody2D body = GetComponent<Rigidbody2D>();
+			Vector2 away = (Vector2)transform.position - connectedAnchor;
+			if (body == null || away.sqrMagnitude == 0 || (maxDistanceOnly && away.magnitude <= distance)) return;
+			Vector2 n = away.normalized, p = connectedAnchor + n * distance;
+			transform.position = new Vector3(p.x, p.y, transform.position.z);
+			float outward = body.velocity.x * n.x + body.velocity.y * n.y;
+			if (outward > 0 || !maxDistanceOnly) body.velocity -= n * outward;
+		}
+	}
 
 	public struct ContactPoint2D
 	{
