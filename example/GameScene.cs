@@ -25,6 +25,7 @@ namespace Example
 			Limit("RightLimit", 150, false);
 			Material sky = new Material(new Shader("Sky"));
 			Add<Mitarix_Fog>("Fog").skyMat = sky;
+			Add<MeshRenderer>("Sky", null, 0, 60).sharedMaterial = sky;
 			Add<ParallaxPiece>("Mountains", null, 0, 40).layerVelocity = 0.5f;
 			Add<ParallaxPiece>("Clouds", null, 0, 80).xOnly = true;
 

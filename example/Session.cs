@@ -179,6 +179,7 @@ namespace Example
 					else Pref(w[1], w.Length > 2 ? rest.Substring(w[1].Length).Trim() : "");
 					break;
 				case "show": Show(); break;
+				case "look": Look(rest); break;
 				case "prefs": foreach (KeyValuePair<string, object> p in PlayerPrefs.All.OrderBy(x => x.Key)) Print("pref " + p.Key + " = " + p.Value); break;
 				default: Print("unknown command: " + line); break;
 			}
@@ -291,13 +292,90 @@ namespace Example
 			opened.AddRange(Steamworks.SteamFriends.overlaysShown.Select(x => "Steam overlay " + x));
 			if (Application.quitRequested) opened.Add("quit");
 			if (opened.Count > 0) s.AppendLine("opened: " + string.Join(", ", opened));
+			List<string> told = Prime31.PlayGameServices.achievements.Select(x => "Play Games " + x).Concat(Steamworks.SteamUserStats.achievements.Select(x => "Steam " + x)).ToList();
+			if (told.Count > 0) s.AppendLine("achievements: " + string.Join(", ", told));
 			s.AppendLine("time scale: " + Time.timeScale.ToString(CultureInfo.InvariantCulture));
 			Print(s.ToString().TrimEnd());
 			return s.ToString();
 		}
 
+		/// <summary>What a player sees or hears of each active object of that name; where there are more than ten, their count and spread.</summary>
+		public void Look(string name)
+		{
+			List<GameObject> found = Engine.AllObjects().Where(g => g.name == name && g.activeInHierarchy).ToList();
+			if (found.Count == 0) Print("no active object named " + name);
+			else if (found.Count > 10)
+				Print(name + ": " + found.Count + " objects, x " + Spread(found.Select(g => g.transform.position.x)) + ", y " + Spread(found.Select(g => g.transform.position.y)) + ", z " + Spread(found.Select(g => g.transform.position.z)));
+			else foreach (GameObject g in found) Print(name + ": " + Describe(g));
+		}
+
+		static string Describe(GameObject g)
+		{
+			Transform t = g.transform;
+			List<string> s = new List<string> { "at " + N(t.position.x) + " " + N(t.position.y) + (t.position.z != 0 ? " " + N(t.position.z) : "") };
+			if (t.eulerAngles != Vector3.zero) s.Add("rotation " + V(t.eulerAngles));
+			if (t.localScale != Vector3.one) s.Add("scale " + V(t.localScale));
+			s.Add("layer " + g.layer);
+			Animation a = g.GetComponent<Animation>();
+			if (a != null) foreach (AnimationState st in a) if (a.IsPlaying(st.name)) s.Add("playing " + st.name);
+			List<string> parts = Engine.AllObjects().Where(c => c != g && c.activeInHierarchy && Draws(c) && Below(c.transform, t)).Select(c => c.name).ToList();
+			if (parts.Count > 0) s.Add("draws " + string.Join(", ", parts));
+			SpriteRenderer sprite = g.GetComponent<SpriteRenderer>();
+			if (sprite != null) s.Add("sprite " + (sprite.sprite == null ? "none" : sprite.sprite.name) + " " + ColorName(sprite.color) + (sprite.enabled ? "" : " off"));
+			Rigidbody2D body = g.GetComponent<Rigidbody2D>();
+			if (body != null) s.Add("velocity " + V(body.velocity));
+			Rigidbody body3 = g.GetComponent<Rigidbody>();
+			if (body3 != null) s.Add("velocity " + V(body3.velocity));
+			ParticleSystem particles = g.GetComponent<ParticleSystem>();
+			if (particles != null) s.Add("particles " + (particles.isPlaying ? "playing" : "stopped"));
+			AudioSource audio = g.GetComponent<AudioSource>();
+			if (audio != null) s.Add("sound " + (audio.clip == null ? "none" : audio.clip.name) + (audio.isPlaying ? " playing" : " stopped") + " volume " + N(audio.volume));
+			AudioLowPassFilter muffle = g.GetComponent<AudioLowPassFilter>();
+			if (muffle != null) s.Add("cutoff " + N(muffle.cutoffFrequency));
+			LineRenderer line = g.GetComponent<LineRenderer>();
+			if (line != null) s.Add("line " + string.Join(" - ", line.positions.Select(V)) + (line.enabled ? "" : " off"));
+			Camera camera = g.GetComponent<Camera>();
+			if (camera != null) s.Add("camera " + (camera.projectionMatrix.m11 < 0 ? "mirrored" : "not mirrored"));
+			Renderer renderer = g.GetComponent<Renderer>();
+			if (renderer != null && renderer.sharedMaterial != null) s.Add("texture offset " + V(renderer.sharedMaterial.GetTextureOffset("_MainTex")));
+			MeshFilter mesh = g.GetComponent<MeshFilter>();
+			if (mesh != null && mesh.sharedMesh != null) s.Add("mesh " + mesh.sharedMesh.vertices.Length + " vertices, height " + Spread(mesh.sharedMesh.vertices.Select(v => v.y)));
+			Slider slider = g.GetComponent<Slider>();
+			if (slider != null) s.Add("slider " + N(slider.value));
+			Toggle toggle = g.GetComponent<Toggle>();
+			if (toggle != null) s.Add(toggle.isOn ? "on" : "off");
+			Button button = g.GetComponent<Button>();
+			if (button != null) s.Add(button.interactable ? "interactable" : "not interactable");
+			return string.Join("; ", s);
+		}
+
+		static bool Draws(GameObject g)
+		{
+			SpriteRenderer sprite = g.GetComponent<SpriteRenderer>();
+			LineRenderer line = g.GetComponent<LineRenderer>();
+			ParticleSystem particles = g.GetComponent<ParticleSystem>();
+			return (sprite != null && sprite.enabled && sprite.sprite != null) || (line != null && line.enabled) || (particles != null && particles.isPlaying);
+		}
+
+		static bool Below(Transform t, Transform root)
+		{
+			for (Transform p = t.parent; p != null; p = p.parent) if (p == root) return true;
+			return false;
+		}
+
+		static string Spread(IEnumerable<float> values)
+		{
+			List<float> v = values.ToList();
+			return v.Count == 0 ? "none" : N(v.Min()) + " to " + N(v.Max());
+		}
+
+		static string N(float f) { return Math.Round(f, 2).ToString(CultureInfo.InvariantCulture); }
+
+		static string V(Vector3 v) { return N(v.x) + " " + N(v.y) + (v.z != 0 ? " " + N(v.z) : ""); }
+
 		static string ColorName(Color c)
 		{
+			if (c == Color.white) return "(white)";
 			if (c.r > 0.9f && c.g > 0.7f && c.b < 0.1f) return "(yellow)";
 			if (c.r < 0.4f && c.r == c.g && c.g == c.b) return "(grey)";
 			return "(" + c + ")";

@@ -35,7 +35,7 @@ namespace UnityEngine
 		internal bool playing;
 	}
 
-	public class Animation : Behaviour
+	public class Animation : Behaviour, System.Collections.IEnumerable
 	{
 		public AnimationClip clip;
 		Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
@@ -60,6 +60,10 @@ namespace UnityEngine
 		public AnimationState this[string name] { get { AnimationState s; return states.TryGetValue(name, out s) ? s : null; } }
 
 		public bool isPlaying { get { foreach (AnimationState s in states.Values) if (s.playing) return true; return false; } }
+
+		public bool IsPlaying(string name) { AnimationState s = this[name]; return s != null && s.playing; }
+
+		public System.Collections.IEnumerator GetEnumerator() { return states.Values.GetEnumerator(); }
 
 		public bool Play() { return clip != null && Play(clip.name); }
 
