@@ -253,7 +253,7 @@ namespace Example
 			Add<SpriteRenderer>(g).sprite = new Sprite("gib");
 			Mitarix_Gib gib = Add<Mitarix_Gib>(g);
 			gib.blood = Add<ParticleSystem>("Blood", g.transform);
-			gib.blood.Play();
+			gib.blood.playOnAwake = true;
 			gib.myHero = h;
 			return g.transform;
 		}
@@ -474,8 +474,8 @@ namespace Example
 			NewButton("PauseOptionsButton", p.defaultGroup.transform, p.moveToOptions);
 			NewButton("QuitButton", p.defaultGroup.transform, p.quitGame);
 			p.optionsGroup = UI("PauseOptionsGroup", g.transform);
-			p.sfxToggle = NewToggle("PauseSfxToggle", p.optionsGroup.transform, p.onSFXToggleChange);
-			p.musicToggle = NewToggle("PauseMusicToggle", p.optionsGroup.transform, p.onMusicToggleChange);
+			p.sfxToggle = NewToggle("PauseSfxToggle", p.optionsGroup.transform, p.onSFXToggleChange, null, true);
+			p.musicToggle = NewToggle("PauseMusicToggle", p.optionsGroup.transform, p.onMusicToggleChange, null, true);
 			NewButton("PauseBackButton", p.optionsGroup.transform, p.moveToDefault);
 			p.optionsControlsGroup = UI("PauseControlsGroup", p.optionsGroup.transform);
 			IngameControlsOptionsController c = Add<IngameControlsOptionsController>(p.optionsControlsGroup);

@@ -28,7 +28,6 @@ namespace Example
 			Add<EpicFlailAmazonBillingManager>(switcher.nonSteamManagers);
 			Add<OfflineScoreService>("OfflineScoreService");
 			Add<TizenIdsMapping>("TizenIdsMapping");
-			Music("Music", true);
 		}
 
 		public static Mitarix_Music Music(string name, bool menuVersion)
@@ -48,6 +47,7 @@ namespace Example
 
 		public static void Menu()
 		{
+			Music("Music", true);
 			Add<EventSystem>("EventSystem");
 			Transform canvas = UI("Canvas", null).transform;
 			GameObject menu = UI("MainMenu", canvas);
@@ -125,6 +125,7 @@ namespace Example
 			GameObject cam = Obj("Main Camera", null, 0, 0);
 			cam.tag = "MainCamera";
 			Add<Camera>(cam).orthographicSize = 240;
+			Music("Music", true);
 			SoundGod(null);
 			GameObject root = Obj("ClassicMenu");
 			Anim(root, Clip("menuChange", 0.4f, false, "AnimationChange", 0.2f));

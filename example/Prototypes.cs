@@ -40,7 +40,7 @@ namespace Example
 				{
 					MainCamera();
 					Convert2dTo3d1 c = Add<Convert2dTo3d1>("Converter");
-					c.myTexture = Picture(8);
+					c.myTexture = Picture(16);
 					c.voxel = Voxel();
 					c.xSkip = 1;
 					c.ySkip = 1;
@@ -52,6 +52,9 @@ namespace Example
 				{
 					Camera cam = MainCamera();
 					cam.targetTexture = new RenderTexture(32, 32, 16);
+					Texture2D picture = Picture(32);
+					for (int y = 0; y < 32; y++)
+						for (int x = 0; x < 32; x++) cam.targetTexture.SetPixel(x, y, picture.GetPixel(x, y));
 					Convert2dTo3d c = Add<Convert2dTo3d>(cam.gameObject);
 					c.myTexture = cam.targetTexture;
 					c.voxel = Voxel();

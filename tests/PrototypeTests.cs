@@ -19,11 +19,11 @@ public class PrototypeTests
 	public void Convert2dTo3d1BuildsAVoxelForEachLitPixel()
 	{
 		Session s = Open("Convert2dTo3d1");
-		s.Run(10);
+		s.Run(20);
 		GameObject[] voxels = Named("Voxel").Skip(1).ToArray();
-		Assert.Equal(7, voxels.Length);
-		Assert.Equal(new Vector3(3, 3, -3f / 8 * 10), voxels[2].transform.position);
-		Assert.Equal(3f / 8, voxels[2].GetComponent<Renderer>().material.color.r, 3);
+		Assert.Equal(15, voxels.Length);
+		Assert.Equal(new Vector3(3, 3, -3f / 16 * 10), voxels[2].transform.position);
+		Assert.Equal(3f / 16, voxels[2].GetComponent<Renderer>().material.color.r, 3);
 	}
 
 	[Fact]

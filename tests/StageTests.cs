@@ -36,9 +36,10 @@ public class PauseTests
 	[Fact]
 	public void PausingStopsTimeAndTheControlsUntilResumedAndQuitGoesToTheMenu()
 	{
-		Session s = Play.Level(0, false, "InputType", "1", "sfxvolume", "1.0");
+		Session s = Play.Level(0, false, "InputType", "1", "sfxvolume", "0.7");
 		s.Do("key P");
 		Assert.True(Harness.Active("PauseMenu"));
+		Assert.Equal(0.7f, PlayerPrefs.GetFloat("sfxvolume"));
 		Assert.Equal(0, Time.timeScale);
 		Assert.False(Harness.Active("FixedControlsGroup"));
 		s.Do("click ResumeButton");

@@ -54,6 +54,8 @@ namespace UnityEngine
 
 		internal static void Wake(Component c)
 		{
+			ParticleSystem particles = c as ParticleSystem;
+			if (particles != null && particles.playOnAwake) particles.Play();
 			Behaviour b = c as Behaviour;
 			if (b == null) return;
 			if (!b.awoken)

@@ -91,7 +91,7 @@ namespace UnityEngine
 		internal void WakeNew()
 		{
 			foreach (Component c in components.ToArray())
-				if (c is Behaviour && !((Behaviour)c).awoken) Engine.Wake(c);
+				if ((c is Behaviour && !((Behaviour)c).awoken) || c is ParticleSystem) Engine.Wake(c);
 		}
 
 		internal void ActivateNew()

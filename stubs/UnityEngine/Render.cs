@@ -134,11 +134,12 @@ namespace UnityEngine
 	{
 		bool playing;
 		public bool enableEmission = true;
-		public float simulatedTime;
+		/// <summary>Plays each time its object becomes active.</summary>
+		public bool playOnAwake;
 		public bool isPlaying { get { return playing; } }
 		public void Play() { playing = true; }
 		public void Stop() { playing = false; }
-		public void Simulate(float t, bool withChildren) { simulatedTime += t; }
+		public void Simulate(float t, bool withChildren) { }
 	}
 
 	public class Texture : Object
@@ -260,16 +261,18 @@ namespace UnityEngine
 		Matrix4x4 projection;
 		bool customProjection;
 
+		/// <summary>The newest enabled camera tagged MainCamera.</summary>
 		public static Camera main
 		{
 			get
 			{
+				Camera found = null;
 				foreach (Component c in Engine.AllComponents())
 				{
 					Camera cam = c as Camera;
-					if (cam != null && cam.enabled && cam.gameObject.activeInHierarchy && cam.gameObject.tag == "MainCamera") return cam;
+					if (cam != null && cam.enabled && cam.gameObject.activeInHierarchy && cam.gameObject.tag == "MainCamera") found = cam;
 				}
-				return null;
+				return found;
 			}
 		}
 
