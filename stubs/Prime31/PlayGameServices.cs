@@ -6,7 +6,7 @@ using UnityEngine;
 
 namespace Prime31
 {
-	public enum GPGLeaderboardTimeScope { AllTime, Week, Today }
+	public enum GPGLeaderboardTimeScope { AllTime }
 
 	public class GPGScore
 	{
@@ -19,11 +19,9 @@ namespace Prime31
 		public static event Action<string> authenticationSucceededEvent;
 		public static event Action<string> authenticationFailedEvent;
 		public static event Action<GPGScore> loadCurrentPlayerLeaderboardScoreSucceededEvent;
-		public static event Action<string, string> loadCurrentPlayerLeaderboardScoreFailedEvent;
 
 		internal static void SignedIn(string id) { if (authenticationSucceededEvent != null) authenticationSucceededEvent(id); }
 		internal static void ScoreLoaded(GPGScore s) { if (loadCurrentPlayerLeaderboardScoreSucceededEvent != null) loadCurrentPlayerLeaderboardScoreSucceededEvent(s); }
-		internal static void ScoreFailed(string id, string e) { if (loadCurrentPlayerLeaderboardScoreFailedEvent != null) loadCurrentPlayerLeaderboardScoreFailedEvent(id, e); }
 	}
 
 	public static class PlayGameServices
@@ -53,7 +51,6 @@ namespace Prime31
 			GPGManager.Get<GPGManager>().Answer(() =>
 			{
 				if (found) GPGManager.ScoreLoaded(new GPGScore { leaderboardId = leaderboardId, value = value });
-				else GPGManager.ScoreFailed(leaderboardId, "no score");
 			});
 		}
 

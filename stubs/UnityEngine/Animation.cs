@@ -4,9 +4,9 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum WrapMode { Default = 0, Once = 1, Loop = 2 }
+	public enum WrapMode { Once = 1, Loop = 2 }
 
-	public class AnimationEvent
+	internal class AnimationEvent
 	{
 		public string functionName;
 		public float time;
@@ -19,8 +19,6 @@ namespace UnityEngine
 		internal List<AnimationEvent> events = new List<AnimationEvent>();
 
 		public AnimationClip(string name, float length) { this.name = name; this.length = length; }
-
-		public void AddEvent(AnimationEvent e) { events.Add(e); }
 
 		public void AddEvent(string function, float time) { events.Add(new AnimationEvent { functionName = function, time = time }); }
 	}

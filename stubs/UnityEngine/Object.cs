@@ -44,7 +44,10 @@ namespace UnityEngine
 		public static void DontDestroyOnLoad(Object o)
 		{
 			GameObject go = o is Component ? ((Component)o).gameObject : o as GameObject;
-			if (go != null) go.transform.root.gameObject.scene = SceneManager.dontDestroyScene;
+			if (go == null) return;
+			Transform root = go.transform;
+			while (root.parent != null) root = root.parent;
+			root.gameObject.scene = SceneManager.dontDestroyScene;
 		}
 
 		public static T Instantiate<T>(T original) where T : Object { return (T)Instantiate((Object)original); }
@@ -193,8 +196,6 @@ namespace UnityEngine
 			if (p != null) p.children.Add(this);
 		}
 
-
-		public Transform root { get { Transform t = this; while (t.parentT != null) t = t.parentT; return t; } }
 
 		public Vector3 lossyScale
 		{

@@ -69,7 +69,6 @@ namespace UnityEngine
 
 		public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
 		public void SetFloat(string n, float v) { floats[n] = v; }
-		public float GetFloat(string n) { float v; return floats.TryGetValue(n, out v) ? v : 0; }
 		public void SetColor(string n, Color c) { colors[n] = c; }
 		public Color GetColor(string n) { Color c; return colors.TryGetValue(n, out c) ? c : Color.white; }
 		public void SetTextureOffset(string n, Vector2 v) { offsets[n] = v; }
@@ -203,27 +202,13 @@ namespace UnityEngine
 	public class Mesh : Object
 	{
 		Vector3[] verts = new Vector3[0];
-		public Vector3[] normals = new Vector3[0];
-		public Vector3 boundsMin, boundsMax;
 
 		public Vector3[] vertices { get { return (Vector3[])verts.Clone(); } set { verts = (Vector3[])value.Clone(); } }
 
-		public void RecalculateBounds()
-		{
-			if (verts.Length == 0) return;
-			boundsMin = boundsMax = verts[0];
-			foreach (Vector3 v in verts)
-			{
-				boundsMin = new Vector3(Math.Min(boundsMin.x, v.x), Math.Min(boundsMin.y, v.y), Math.Min(boundsMin.z, v.z));
-				boundsMax = new Vector3(Math.Max(boundsMax.x, v.x), Math.Max(boundsMax.y, v.y), Math.Max(boundsMax.z, v.z));
-			}
-		}
+		/// <summary>Nothing culls or lights here, so bounds and normals are not kept.</summary>
+		public void RecalculateBounds() { }
 
-		public void RecalculateNormals()
-		{
-			normals = new Vector3[verts.Length];
-			for (int i = 0; i < normals.Length; i++) normals[i] = Vector3.up;
-		}
+		public void RecalculateNormals() { }
 	}
 
 	public class MeshFilter : Component
@@ -253,7 +238,6 @@ namespace UnityEngine
 	public class Camera : Behaviour
 	{
 		public float orthographicSize = 5;
-		public bool orthographic = true;
 		public float fieldOfView = 60;
 		public RenderTexture targetTexture;
 		public Shader replacementShader;

@@ -72,9 +72,7 @@ namespace UnityEngine
 	public static class PlayerPrefs
 	{
 		static Dictionary<string, object> values = new Dictionary<string, object>();
-		public static void DeleteAll() { values.Clear(); }
 		public static bool HasKey(string key) { return values.ContainsKey(key); }
-		public static void Save() { }
 		public static IDictionary<string, object> All { get { return values; } }
 		public static void SetInt(string key, int v) { values[key] = v; }
 		public static void SetFloat(string key, float v) { values[key] = v; }
@@ -97,10 +95,9 @@ namespace UnityEngine
 	{
 		public static bool quitRequested;
 		public static List<string> openedURLs = new List<string>();
-		public static int loadedLevel = -1;
 		public static void Quit() { quitRequested = true; }
 		public static void OpenURL(string url) { openedURLs.Add(url); }
-		public static void LoadLevel(int index) { loadedLevel = index; }
+		public static void LoadLevel(int index) { }
 	}
 
 	public static class Debug

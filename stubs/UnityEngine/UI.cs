@@ -85,10 +85,9 @@ namespace UnityEngine.EventSystems
 	{
 		public static EventSystem current;
 		public GameObject firstSelectedGameObject;
-		public GameObject currentSelectedGameObject;
 
 		void OnEnable() { current = this; }
 
-		public void SetSelectedGameObject(GameObject g) { currentSelectedGameObject = g; }
+		public void SetSelectedGameObject(GameObject g) { }
 	}
 }
