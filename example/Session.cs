@@ -73,8 +73,8 @@ namespace Example
 		}
 
 		/// <summary>
-		/// A body that ran into a wall this frame stops at it, and both are told of the contact. The arena's
-		/// limits stop every body; the walls of layer 29 only what runs or flies on layer 13.
+		/// A body whose collider ran into a wall in this physics step stops at it, and both are told of the
+		/// contact. The arena's limits stop every body; the walls of layer 29 only what runs or flies on layer 13.
 		/// </summary>
 		static void StopAtWalls(Dictionary<Rigidbody2D, Vector2> before)
 		{
@@ -84,9 +84,11 @@ namespace Example
 				Vector2 to = b.Key.transform.position, move = to - b.Value;
 				if (move.sqrMagnitude == 0) continue;
 				int walls = 1 << GameScene.LimitLayer | (b.Key.gameObject.layer == 13 ? 1 << GameScene.WallLayer : 0);
-				RaycastHit2D hit = Physics2D.Raycast(b.Value, move, move.magnitude, walls);
+				BoxCollider2D own = b.Key.GetComponent<BoxCollider2D>();
+				float half = own == null ? 0.5f : Mathf.Abs(own.size.x * own.transform.lossyScale.x) / 2;
+				RaycastHit2D hit = Physics2D.Raycast(b.Value, move, move.magnitude + half, walls);
 				if (!hit || hit.distance == 0) continue;
-				b.Key.transform.position = hit.point - move.normalized * 0.5f;
+				b.Key.transform.position = hit.point - move.normalized * Mathf.Min(half, hit.distance);
 				Vector2 rel = -b.Key.velocity;
 				Contact(b.Key.gameObject, hit.collider.gameObject, rel, hit.point, hit.normal);
 				Contact(hit.collider.gameObject, b.Key.gameObject, -rel, hit.point, -hit.normal);
