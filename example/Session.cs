@@ -371,7 +371,7 @@ namespace Example
 			return v.Count == 0 ? "none" : N(v.Min()) + " to " + N(v.Max());
 		}
 
-		static string N(float f) { return Math.Round(f, 2).ToString(CultureInfo.InvariantCulture); }
+		static string N(float f) { return (Math.Round(f, 2) + 0.0).ToString(CultureInfo.InvariantCulture); }
 
 		static string V(Vector3 v) { return N(v.x) + " " + N(v.y) + (v.z != 0 ? " " + N(v.z) : ""); }
 
