@@ -232,7 +232,8 @@ namespace Example
 
 		public void Hit(GameObject ga, GameObject gb, Vector2? velocity = null)
 		{
-			if (!Touchable(ga) || !Touchable(gb)) { Print("no contact: the collider of " + (Touchable(ga) ? gb : ga).name + " is off"); return; }
+			bool touchA = Touchable(ga);
+			if (!touchA || !Touchable(gb)) { Print("no contact: the collider of " + (touchA ? gb : ga).name + " is off"); return; }
 			Rigidbody2D ra = ga.GetComponent<Rigidbody2D>(), rb = gb.GetComponent<Rigidbody2D>();
 			Vector2 rel = velocity ?? ((ra == null ? Vector2.zero : ra.velocity) - (rb == null ? Vector2.zero : rb.velocity));
 			Vector2 point = (ga.transform.position + gb.transform.position) / 2;
