@@ -117,6 +117,39 @@ public class LevelCompleteTests
 		Assert.True(SteamUserStats.GetAchievement("INITIATUS"));
 	}
 
+	/// <summary>Waits the given frames, then beats Boss1: its rock caught, two strikes.</summary>
+	static string WinBoss1(Session s, int wait)
+	{
+		s.Run(wait);
+		Mitarix_Boss1 boss = Object.FindObjectOfType<Mitarix_Boss1>();
+		Play.Until(s, () => boss.rock.gameObject.activeSelf && (boss.rock.transform.position - boss.transform.position).magnitude < 2, 1800);
+		s.Do("hit Boss1 Rock");
+		for (int i = 0; i < 2; i++)
+		{
+			Play.Until(s, () => boss.gameObject.layer != 30 && !Play.Hero.superDashTime, 1200);
+			Play.Dash(s);
+			s.Hit(Play.Hero.gameObject, boss.gameObject);
+			s.Run(2);
+		}
+		Assert.True(Play.Until(s, () => Harness.Active("LevelCompleteScreen"), 600));
+		return Harness.Text("CompleteBestScore");
+	}
+
+	[Fact]
+	public void OnSteamASlowerBossWinAfterAFasterOneIsNoNewBest()
+	{
+		Session s = Play.Level(2, true);
+		WinBoss1(s, 900);
+		s.Do("click CompleteRetryButton");
+		s.Run(200);
+		string fastest = WinBoss1(s, 0);
+		s.Do("click CompleteRetryButton");
+		s.Run(200);
+		WinBoss1(s, 400);
+		Assert.False(Play.Until(s, () => Harness.Text("CompleteYourBest") != "YOUR BEST", 120));
+		Assert.Equal(fastest, Harness.Text("CompleteBestScore"));
+	}
+
 	[Fact]
 	public void NextGoesToGameThenGame2ThenTheMenu()
 	{

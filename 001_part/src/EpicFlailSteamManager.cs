@@ -9,11 +9,14 @@ public class EpicFlailSteamManager : MonoBehaviour
 
     private Dictionary<string, int> cachedScores;
 
+    private Dictionary<string, int> reportsMade;
+
     private void Start()
     {
         // As with the Play Game Services manager, the instance is only set here.
         instance = this;
         cachedScores = new Dictionary<string, int>();
+        reportsMade = new Dictionary<string, int>();
         SteamAPI.Init();
     }
 
@@ -25,14 +28,19 @@ public class EpicFlailSteamManager : MonoBehaviour
 
     /// <summary>
     /// Returns the cached score now, 0 if none, and calls onScore with Steam's answer when it comes.
+    /// The answer holds the board as it was when asked, so it is cached only if no score was
+    /// reported for the level since.
     /// </summary>
     public int getPlayerScoreAsync(string levelName, Action<string, int> onScore)
     {
-        int cached;
+        int cached, reports;
         cachedScores.TryGetValue(levelName, out cached);
+        reportsMade.TryGetValue(levelName, out reports);
         SteamUserStats.DownloadScore(levelName, (board, score, found) =>
         {
-            if (found)
+            int reportsNow;
+            reportsMade.TryGetValue(levelName, out reportsNow);
+            if (found && reportsNow == reports)
             {
                 cachedScores[levelName] = score;
             }
@@ -51,6 +59,9 @@ public class EpicFlailSteamManager : MonoBehaviour
         {
             cachedScores[levelName] = score;
         }
+        int reports;
+        reportsMade.TryGetValue(levelName, out reports);
+        reportsMade[levelName] = reports + 1;
         SteamUserStats.UploadScore(levelName, score, isBoss);
     }
 
