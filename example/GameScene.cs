@@ -192,6 +192,7 @@ namespace Example
 			Anim(g, Clip("idle", 1, true), Clip("run", 0.5f, true), Clip("Attack1", 0.4f, false), Clip("fakeDash", 0.5f, false, "QuickDashOff", 0f, "QuickDashOff", 0.5f));
 			Mitarix_Hero h = Add<Mitarix_Hero>(g);
 			h.playerControlled = player;
+			h.flailOn = player;
 			h.myTransform = g.transform;
 			h.maxVel = 60;
 			h.runSpeed = 5;
@@ -230,8 +231,9 @@ namespace Example
 			h.gravel = Clip("gravel");
 			h.flailBlow = Clip("flailBlow");
 			h.ricosound = Clip("ricochet");
-			h.flailPack = Obj("FlailPack", art.transform);
-			h.flail = Obj("Flail", art.transform);
+			// A computer fighter's flail is off and stays off: it hangs outside the art that Reset turns on.
+			h.flailPack = Obj("FlailPack", player ? art.transform : g.transform, 0, 0, player);
+			h.flail = Obj("Flail", player ? art.transform : g.transform, 0, 0, player);
 			h.flailParts = new Transform[4];
 			for (int i = 0; i < 4; i++) h.flailParts[i] = Obj("FlailPart" + i, h.flail.transform, i * 2, 0).transform;
 			Add<ParticleSystem>(h.flailParts[3].gameObject);

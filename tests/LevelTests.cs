@@ -92,13 +92,17 @@ public class EpicBarTests
 	{
 		Session s = Play.Level(0);
 		Mitarix_EpicBar bar = Object.FindObjectOfType<Mitarix_EpicBar>();
+		System.Func<int> flails = () => Engine.AllObjects().Count(g => g.name == "Flail" && g.activeInHierarchy);
+		Assert.Equal(0, flails());
 		while (!bar.beingUsed) Play.Kill(s);
 		Assert.True(Play.Hero.flailOn);
+		Assert.Equal(1, flails());
 		Assert.True(bar.bloodRain.isPlaying);
 		Assert.Equal("EPIC FLAIL!", Harness.Text("KillCounter"));
 		Assert.True(Time.timeScale < 1.5f);
 		Assert.True(Play.Until(s, () => !Play.Hero.flailOn, 2400));
 		Assert.False(bar.bloodRain.isPlaying);
+		Assert.Equal(0, flails());
 	}
 
 	static float Drain(Session s)
