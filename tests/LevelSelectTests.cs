@@ -50,20 +50,23 @@ public class LevelSelectTests
 	}
 
 	[Fact]
-	public void PlayGamesScoresShowAndUnlockTheirLevels()
+	public void PlayGamesScoresLoadedAtSignInShowAndUnlockTheirLevels()
 	{
 		Session s = Session.Start();
-		PlayGameServices.submitScore("YOUR_LEADERBOARD_ID_INITIATUS", 42, "");
+		PlayGameServices.submitScore("YOUR_LEADERBOARD_ID_CHAINUS", 12, "");
 		PlayGameServices.submitScore("YOUR_LEADERBOARD_ID_DISLIKUS", 125, "");
 		OpenLevelSelect(s);
-		Assert.Equal("HIGH SCORE", Harness.Text("BestScoreTitle"));
-		Assert.Equal("42", Harness.Text("BestScore"));
-		Assert.Equal(1, PlayerPrefs.GetInt("DISLIKUS"));
 		Click(s, "RightArrow");
-		Assert.Equal("LOCKED", Harness.Text("LetsFightText"));
+		Assert.Equal("2. CHAINUS", Harness.Text("LevelName"));
+		Assert.Equal("LET'S FIGHT!", Harness.Text("LetsFightText"));
+		Assert.Equal("HIGH SCORE", Harness.Text("BestScoreTitle"));
+		Assert.Equal("12", Harness.Text("BestScore"));
 		Click(s, "RightArrow");
 		Assert.Equal("BEST TIME", Harness.Text("BestScoreTitle"));
 		Assert.Equal("02.05", Harness.Text("BestScore"));
+		Click(s, "RightArrow");
+		Assert.Equal("4. PLATFORMUS", Harness.Text("LevelName"));
+		Assert.Equal("LOCKED", Harness.Text("LetsFightText"));
 	}
 
 	[Fact]
