@@ -5,7 +5,7 @@ using Xunit;
 
 public class BossTests
 {
-	static void StrikeBoss(Session s, GameObject boss)
+	public static void StrikeBoss(Session s, GameObject boss)
 	{
 		Play.Until(s, () => !Play.Hero.superDashTime);
 		Play.Dash(s);

@@ -126,10 +126,8 @@ public class LevelCompleteTests
 		s.Do("hit Boss1 Rock");
 		for (int i = 0; i < 2; i++)
 		{
-			Play.Until(s, () => boss.gameObject.layer != 30 && !Play.Hero.superDashTime, 1200);
-			Play.Dash(s);
-			s.Hit(Play.Hero.gameObject, boss.gameObject);
-			s.Run(2);
+			Play.Until(s, () => boss.gameObject.layer != 30, 1200);
+			BossTests.StrikeBoss(s, boss.gameObject);
 		}
 		Assert.True(Play.Until(s, () => Harness.Active("LevelCompleteScreen"), 600));
 		return Harness.Text("CompleteBestScore");
