@@ -232,8 +232,9 @@ namespace Example
 			h.flailBlow = Clip("flailBlow");
 			h.ricosound = Clip("ricochet");
 			// A computer fighter's flail is off and stays off: it hangs outside the art that Reset turns on.
-			h.flailPack = Obj("FlailPack", player ? art.transform : g.transform, 0, 0, player);
-			h.flail = Obj("Flail", player ? art.transform : g.transform, 0, 0, player);
+			Transform flailParent = player ? art.transform : g.transform;
+			h.flailPack = Obj("FlailPack", flailParent, 0, 0, player);
+			h.flail = Obj("Flail", flailParent, 0, 0, player);
 			h.flailParts = new Transform[4];
 			for (int i = 0; i < 4; i++) h.flailParts[i] = Obj("FlailPart" + i, h.flail.transform, i * 2, 0).transform;
 			Add<ParticleSystem>(h.flailParts[3].gameObject);
