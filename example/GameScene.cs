@@ -361,7 +361,6 @@ namespace Example
 				Clip("minorun 2", 1f, false, "BackToNormal", 0.9f));
 			g.GetComponent<Rigidbody2D>().mass = 100;
 			Mitarix_Boss2 b = Add<Mitarix_Boss2>(g);
-			b.myGO = g;
 			b.myArt = art;
 			b.myHead = Obj("Head", art.transform).transform;
 			Add<BoxCollider2D>(b.myHead.gameObject).isTrigger = true;

@@ -59,14 +59,18 @@ namespace Example
 			c.macMainGroup = UI("MacMainGroup", canvas);
 			c.windowsMainGroup = UI("WindowsMainGroup", canvas);
 			c.windowsMobileMainGroup = UI("WindowsMobileMainGroup", canvas);
-			Transform main = c.androidMainGroup.transform;
-			Button play = NewButton("PlayButton", main, c.switchToLevelSelectGroup);
-			Add<MenuPanelControllerBase>(c.androidMainGroup).firstSelected = play.gameObject;
-			NewButton("OptionsButton", main, c.switchToOptionsGroup);
-			NewButton("ControlsButton", main, c.switchToControlsGroup);
-			NewButton("LeaderboardButton", main, c.openLeaderboard);
-			NewButton("AchievementsButton", main, c.openAchievements);
-			NewButton("ExitButton", main, c.switchToExitConfirmationGroup);
+			// The desktop main group (Steam) and the mobile one hold the same buttons.
+			foreach (GameObject group in new[] { c.mainGroup, c.androidMainGroup })
+			{
+				Transform main = group.transform;
+				Button play = NewButton("PlayButton", main, c.switchToLevelSelectGroup);
+				Add<MenuPanelControllerBase>(group).firstSelected = play.gameObject;
+				NewButton("OptionsButton", main, c.switchToOptionsGroup);
+				NewButton("ControlsButton", main, c.switchToControlsGroup);
+				NewButton("LeaderboardButton", main, c.openLeaderboard);
+				NewButton("AchievementsButton", main, c.openAchievements);
+				NewButton("ExitButton", main, c.switchToExitConfirmationGroup);
+			}
 
 			c.exitConfirmationGroup = UI("ExitConfirmationGroup", canvas);
 			Label("ExitQuestion", c.exitConfirmationGroup.transform, "EXIT THE GAME?");

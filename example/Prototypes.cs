@@ -51,10 +51,10 @@ namespace Example
 				case "Convert2dTo3d":
 				{
 					Camera cam = MainCamera();
-					cam.targetTexture = new RenderTexture(32, 32, 16);
-					Texture2D picture = Picture(32);
-					for (int y = 0; y < 32; y++)
-						for (int x = 0; x < 32; x++) cam.targetTexture.SetPixel(x, y, picture.GetPixel(x, y));
+					cam.targetTexture = new RenderTexture(48, 48, 16);
+					Texture2D picture = Picture(48);
+					for (int y = 0; y < 48; y++)
+						for (int x = 0; x < 48; x++) cam.targetTexture.SetPixel(x, y, picture.GetPixel(x, y));
 					Convert2dTo3d c = Add<Convert2dTo3d>(cam.gameObject);
 					c.myTexture = cam.targetTexture;
 					c.voxel = Voxel();

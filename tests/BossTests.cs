@@ -79,6 +79,8 @@ public class BossTests
 		WallStun(s, boss, -1);
 		StrikeBoss(s, boss.gameObject);
 		Assert.False(boss.myArt.activeSelf);
+		s.Hit(Play.Hero.gameObject, boss.gameObject);
+		Assert.Equal(1, Mitarix_EnemyGod.instance.numberOfKills);
 		EndsWithTheBossTime(s);
 	}
 

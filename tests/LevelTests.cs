@@ -18,8 +18,9 @@ public class LevelTests
 		Assert.True(e.arrowVector.x * (Play.Hero.transform.position.x - e.transform.position.x) > 0);
 		for (int kill = 1; kill <= 10; kill++)
 		{
-			Play.Kill(s);
+			Mitarix_Hero killed = Play.Kill(s);
 			Assert.Equal(kill, Mitarix_EnemyGod.instance.numberOfKills);
+			if (kill == 1) Assert.Equal(new Vector3(0, 1, 0), killed.gib1h.localPosition);
 		}
 		Assert.Equal("10", Harness.Text("KillCounter"));
 		Assert.True(cam.position.x > camX);
@@ -97,6 +98,7 @@ public class EpicBarTests
 		while (!bar.beingUsed) Play.Kill(s);
 		Assert.True(Play.Hero.flailOn);
 		Assert.Equal(1, flails());
+		Assert.Equal(6, Play.Hero.flailParts[0].InverseTransformPoint(Play.Hero.flailParts[3].position).x, 3);
 		Assert.True(bar.bloodRain.isPlaying);
 		Assert.Equal("EPIC FLAIL!", Harness.Text("KillCounter"));
 		Assert.True(Time.timeScale < 1.5f);
@@ -148,7 +150,7 @@ public class SpearTests
 		Play.Dash(s);
 		Assert.True(Play.Until(s, () => spear.flying, 60));
 		Assert.Equal("Player1", spear.tag);
-		Mitarix_Hero victim = Play.Fighters.First(f => !f.dead && !f.shieldOn && !f.helmetOn && !f.armorOn);
+		Mitarix_Hero victim = Play.Fighters.First(f => !f.dead && !f.shieldOn && f.helmetOn);
 		int kills = Mitarix_EnemyGod.instance.numberOfKills;
 		s.Hit(spear.gameObject, victim.gameObject);
 		s.Run(2);

@@ -51,6 +51,8 @@ public class MenuTests
 	public void OnSteamRankingIsAPanelAchievementsTheOverlayAndControlsTheDesktopPanel()
 	{
 		Session s = Harness.Start(true);
+		Assert.True(Harness.Active("MainGroup"));
+		Assert.False(Harness.Active("AndroidMainGroup"));
 		Click(s, "LeaderboardButton");
 		Assert.True(Harness.Active("SteamRankingGroup"));
 		Click(s, "RankingBack");

@@ -31,11 +31,11 @@ public class PrototypeTests
 	{
 		Session s = Open("Convert2dTo3d");
 		RenderTexture image = Object.FindObjectOfType<Convert2dTo3d>().myTexture;
-		Transform voxel = Object.FindObjectOfType<Convert2dTo3d>().myVoxels[2 * 8 + 2];
-		image.SetPixel(8, 8, new Color(0.5f, 0.5f, 0.5f));
+		Transform voxel = Object.FindObjectOfType<Convert2dTo3d>().myVoxels[10 * 12 + 10];
+		image.SetPixel(40, 40, new Color(0.5f, 0.5f, 0.5f));
 		s.Run(1);
-		Assert.Equal(new Vector3(8, 8, -5), voxel.position);
-		image.SetPixel(8, 8, Color.black);
+		Assert.Equal(new Vector3(40, 40, -5), voxel.position);
+		image.SetPixel(40, 40, Color.black);
 		s.Run(1);
 		Assert.True(voxel.position.y > 1000);
 	}

@@ -46,6 +46,19 @@ public class SpriteMenuTests
 	}
 
 	[Fact]
+	public void InsaneOnceUnlockedSavesItsDifficulty()
+	{
+		Session s = Open("insane", "1");
+		Press(s, "Space");
+		Press(s, "DownArrow");
+		Press(s, "DownArrow");
+		Press(s, "Space");
+		s.Run(5);
+		Assert.True(Harness.Loaded("Game"));
+		Assert.Equal("insane", PlayerPrefs.GetString("currentDifficulty"));
+	}
+
+	[Fact]
 	public void AMouseClickRunsTheNearestButton()
 	{
 		Session s = Open();

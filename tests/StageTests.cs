@@ -43,7 +43,7 @@ public class PauseTests
 		Assert.Equal(0, Time.timeScale);
 		Assert.False(Harness.Active("FixedControlsGroup"));
 		s.Do("click ResumeButton");
-		Assert.Equal(1.75f, Time.timeScale);
+		Assert.Equal(1.5f, Time.timeScale);
 		Assert.True(Harness.Active("FixedControlsGroup"));
 		s.Do("button StartButton");
 		Assert.True(ZalroTor.instance.paused);
@@ -54,6 +54,7 @@ public class PauseTests
 		s.Do("click PauseBackButton");
 		s.Do("key Escape");
 		Assert.False(ZalroTor.instance.paused);
+		Assert.Equal(1.5f, Time.timeScale);
 		s.Do("key Escape");
 		s.Do("click QuitButton");
 		s.Run(2);

@@ -34,7 +34,7 @@ public class BossTimeCounter : MonoBehaviour
 	{
 		var startMin = Mathf.Floor (counter / 60);
 		var minConverted = startMin.ToString ("00");
-		var preText = (counter - (60 * startMin)).ToString ("00");
+		var preText = Mathf.Floor (counter - (60 * startMin)).ToString ("00");
 
 		return minConverted + "." + preText;
 	}

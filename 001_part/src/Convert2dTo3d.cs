@@ -46,9 +46,7 @@ public class Convert2dTo3d : MonoBehaviour {
     
     public void OnPostRender ()
     {
-        // Only the 32 by 32 block at the origin is read; the rest of tex keeps its earlier
-        // contents.
-        tex.ReadPixels (new Rect (0, 0, 32, 32),0,0); // Grab the current screen
+        tex.ReadPixels (new Rect (0, 0, tex.width, tex.height),0,0); // Grab the current screen
         tex.Apply();
 
 

@@ -53,7 +53,7 @@ public class MainMenuController : MonoBehaviour
         rewiredPlayer = ReInput.players.GetPlayer(0);
         if (PlatformsManagersSwitcher.steamEnabled)
         {
-            platformMainGroup = androidMainGroup;
+            platformMainGroup = mainGroup;
         }
         else
         {

@@ -106,10 +106,8 @@ public class Mitarix_Boss2 : MonoBehaviour
 	{
 		myRigidbody = GetComponent<Rigidbody2D>();
 		myTransform = transform;
-		// Sets the layer on the Inspector-assigned myGO before myGO is replaced with this object,
-		// so both must be assigned.
-		myGO.layer = 13;
 		myGO = gameObject;
+		myGO.layer = 13;
 		maxVel = 70f;
 		Vector2 val = new Vector2(0.15f, 0f);
 		moveVector = val;
@@ -380,6 +378,7 @@ public class Mitarix_Boss2 : MonoBehaviour
 				gib2.GetComponent<Rigidbody2D>().velocity = collisionObject.GetComponent<Rigidbody2D>().velocity;
 				gib2.GetComponent<Rigidbody2D>().AddTorque(UnityEngine.Random.Range(-60, -20));
 				myRigidbody.GetComponent<Collider2D>().enabled = false;
+				dizzyCollider.enabled = false;
 				Mitarix_SoundGod.instance.Request(myTransform, hayImpact, 0.7f, 1f);
 				myRigidbody.isKinematic = true;
 				// 1 is passed to OneDeath when the killer is tagged Player1, and 3 otherwise.

@@ -47,7 +47,11 @@ public class Mitarix_Gib : MonoBehaviour
 
 	public virtual void OnDisable()
 	{
-		Mitarix_ShadowGod.instance.Drop(this.myShadow);
+		if (this.hasShadow)
+		{
+			Mitarix_ShadowGod.instance.Drop(this.myShadow);
+		}
+		this.hasShadow = false;
 	}
 
 	public virtual IEnumerator GibRoutine()

@@ -178,6 +178,10 @@ public class Mitarix_Hero : MonoBehaviour {
 		
 		gib1 = gib1h;
 		gib2 = gib2h;
+		gib1pos = gib1.localPosition;
+		gib2pos = gib2.localPosition;
+		gib1rot = gib1.localRotation;
+		gib2rot = gib2.localRotation;
 
 		me = 1;
 
@@ -351,9 +355,9 @@ public class Mitarix_Hero : MonoBehaviour {
 			// The rest offsets of the flail links are cached while the flail is still present.
 			// EpicFlail(true) uses them to rebuild the chain, and the EpicFlail(false) call that
 			// follows hides it.
-			flailPartsPos[1] = flailParts[0].TransformPoint(flailParts[1].position);
-			flailPartsPos[2] = flailParts[0].TransformPoint(flailParts[2].position);
-			flailPartsPos[3] = flailParts[0].TransformPoint(flailParts[3].position);
+			flailPartsPos[1] = flailParts[0].InverseTransformPoint(flailParts[1].position);
+			flailPartsPos[2] = flailParts[0].InverseTransformPoint(flailParts[2].position);
+			flailPartsPos[3] = flailParts[0].InverseTransformPoint(flailParts[3].position);
 			flailBlood = (ParticleSystem)flailParts[3].GetComponent(typeof(ParticleSystem));
 			EpicFlail(false);
 		}
@@ -501,7 +505,7 @@ public class Mitarix_Hero : MonoBehaviour {
 			
 			if (!superDash && !quickDash )myRigidbody.AddForce(new Vector2(moveVector.x-hit.normal.x*20,0)*10);
 			// After the force is applied, moveVector is reused to hold the sign of the current
-			// velocity. The speed cap below uses that sign.
+			// velocity.
 			moveVector = myRigidbody.velocity;
 			moveVector.x = (moveVector.x >= 0)? 1 : -1;
 			moveVector.y = (moveVector.y >= 0)? 1 : -1;
@@ -526,7 +530,7 @@ public class Mitarix_Hero : MonoBehaviour {
 		// maxVel 30 and vx = -45, vx becomes -30.
 		if (!(Mathf.Abs(myRigidbody.velocity.x) <= maxVel)){
 			Vector2 cappedVelocity = myRigidbody.velocity;
-			cappedVelocity.x = moveVector.x*maxVel;
+			cappedVelocity.x = Mathf.Sign(cappedVelocity.x)*maxVel;
 			myRigidbody.velocity = cappedVelocity;
 		}
 
@@ -1085,7 +1089,7 @@ public class Mitarix_Hero : MonoBehaviour {
 					if (thisEnemy != null && thisEnemy.beAloser)return;
 				}
 				
-				if (ricochet)if (!(ricochetime >= .01f))return;
+				if (ricochet)if (!(Time.time - ricochetime >= .01f))return;
 				
 				
 				myRigidbody.velocity = Vector3.zero;
@@ -1178,7 +1182,7 @@ public class Mitarix_Hero : MonoBehaviour {
 			}
 			
 			// During a bounce only a spear hit from an object named "Spear" goes on.
-			if (ricochet)if (!spearHit || !notSpear)return;
+			if (ricochet)if (!spearHit || notSpear)return;
 			
 			if (spearHit && collisionObject.name == "Spear"){
 				if (spear.killed){

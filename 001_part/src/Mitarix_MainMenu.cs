@@ -399,14 +399,14 @@ public class Mitarix_MainMenu : MonoBehaviour
                 
                 if (currentButton > 0) {
                     currentButton--;
-                    while (thisGroup.buttons[currentButton].locked) currentButton--;
+                    while (thisGroup.buttons[currentButton].locked && currentButton > 0) currentButton--;
                 }
                 else currentButton = nButtons - 1;
 
 
                 if (thisGroup.buttons[currentButton].locked) {
                     if (currentButton == nButtons - 1) currentButton = 0;
-                    if (currentButton == 0) currentButton = nButtons - 1;
+                    else if (currentButton == 0) currentButton = nButtons - 1;
                 }
 
 
@@ -533,7 +533,7 @@ public class Mitarix_MainMenu : MonoBehaviour
 		case "insane" :
 			PlayerPrefs.SetString ("currentMode", gameModeNames [currentMode]);
 			PlayerPrefs.SetInt ("currentLevel", currentMode);
-			PlayerPrefs.SetString ("currentDifficulty", "normal");	
+			PlayerPrefs.SetString ("currentDifficulty", "insane");	
 			// insane turns coop on when it was 0; a stored 1 is left as is.
 			if (PlayerPrefs.GetInt ("coop") == 0) PlayerPrefs.SetInt ("coop", 1);
 			if (currentMode == gameModeNames.Length - 1) StartCoroutine(WaitForButtonUpAndLoad ("Game 2"));

@@ -93,8 +93,8 @@ public bool epicSomething;
 	
 	public virtual IEnumerator RemoveIt(){
 		// Epic pieces stay until collected; the collision handler clears epicSomething first so
-		// this proceeds.
-		if(epicSomething == true)yield break;
+		// this proceeds. A piece already on its way back (available) is not removed twice.
+		if(epicSomething == true || available)yield break;
 		ZalroTor.instance.player1script.EpicEquip(mySprite.sprite);
 		picked = true;
 		Mitarix_ShadowGod.instance.Drop(myShadow);

@@ -29,7 +29,7 @@ public class NewBehaviourScript : MonoBehaviour {
             print(Time.time);
             // The push grows with how far the touching collider sits below this object's position
             // plus lossyScaleY.
-            forceToAdd = thisTransform.TransformDirection(Vector3.up) * (thisTransform.position.y + lossyScaleY - thisGO.transform.position.y) * Random.Range(4, 5);
+            forceToAdd = thisTransform.TransformDirection(Vector3.up) * (thisTransform.position.y + lossyScaleY - thisGO.transform.position.y) * Random.Range(4f, 5f);
             // The force goes to the collider's parent, which must exist and carry a Rigidbody.
             thisGO.transform.parent.GetComponent<Rigidbody>().AddForceAtPosition(forceToAdd, thisGO.transform.position);
     }

@@ -31,10 +31,10 @@ public class PauseMenuController : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Sets game speed to 1.75, the same value quitGame uses.
+	/// Sets game speed back to the saved game speed.
 	/// </summary>
 	public virtual void resumeGame(){
-		Time.timeScale = 1.75f;
+		Time.timeScale = ZalroTor.instance.gameTime;
 		ZalroTor.instance.paused = false;
 		this.gameObject.SetActive(false);
 	}

@@ -28,7 +28,7 @@ public class ZalroTor : MonoBehaviour
 	public static ZalroTor instance;
 	private float slowTime;
 	private float howSlow;
-	private float gameTime;
+	public float gameTime;
 	public bool gameIsOver;
 	public bool gameIsReallyOver;
 	public bool levelIsComplete;
@@ -256,7 +256,7 @@ public class ZalroTor : MonoBehaviour
 		{
 			this.pauseMenu.SetActive(false);
 			this.paused = false;
-			Time.timeScale = 1.75f;
+			Time.timeScale = this.gameTime;
 		}
 	}
 
@@ -403,12 +403,12 @@ public class ZalroTor : MonoBehaviour
 			{
 				if (!((double)Mathf.Abs(f) - (double)num2 > (double)num2 + (double)this.minValue - (double)Mathf.Abs(f)))
 				{
-					f = num2;
+					f = Mathf.Sign(f) * num2;
 					num2 = 1;
 				}
 				else
 				{
-					f = num2 + this.minValue;
+					f = Mathf.Sign(f) * (num2 + this.minValue);
 					num2 = 1;
 				}
 			}
